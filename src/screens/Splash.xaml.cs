@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 using DordaVel.utils;
-using Hardcodet.Wpf.TaskbarNotification;
+using H.NotifyIcon;
 using System.Windows.Controls;
 using System.Threading.Tasks;
 

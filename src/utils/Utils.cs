@@ -23,7 +23,6 @@ using System.Deployment.Application;
 using System.Diagnostics.Eventing.Reader;
 using System.Windows;
 using DotRas;
-using DordaVel.model.data.connect;
 
 namespace DordaVel.utils
 {

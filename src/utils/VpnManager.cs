@@ -1,5 +1,4 @@
 using DotRas;
-using DordaVel.model.data.connect;
 using DordaVel.plib;
 using DordaVel.screens;
 using System;
