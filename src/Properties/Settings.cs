@@ -192,5 +192,36 @@ namespace DordaVel.Properties {
                 this["connectedVPNTitle"] = value;
             }
         }
+        
+        /// <summary>
+        /// The three service addresses are application-scoped: read-only, and set in
+        /// DordaVel.exe.config.
+        /// </summary>
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://api.metrics.example/session2")]
+        public string sessionUrl {
+            get {
+                return ((string)(this["sessionUrl"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://api.vpnbackend.example/backend2")]
+        public string backendUrl {
+            get {
+                return ((string)(this["backendUrl"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://ip-api.com/json")]
+        public string geoIpUrl {
+            get {
+                return ((string)(this["geoIpUrl"]));
+            }
+        }
     }
 }

@@ -24,7 +24,7 @@ namespace DordaVel.plib
         public static List<CountryPoints> countryJson;
         public static async void getSetting()
         {
-            var httpWebRequest = (HttpWebRequest)WebRequest.Create("https://api.metrics.example/session2");
+            var httpWebRequest = (HttpWebRequest)WebRequest.Create(Settings.Default.sessionUrl);
 
             string SendData = "bundleID=" + Uri.EscapeDataString("dordavel.win");
             SendData += "&version=" + Uri.EscapeDataString(Utils.getApplicationVersion());
@@ -63,7 +63,7 @@ namespace DordaVel.plib
         
         public static async void getServers(string installationID)
         {
-            var httpWebRequest = (HttpWebRequest)WebRequest.Create("https://api.vpnbackend.example/backend2");
+            var httpWebRequest = (HttpWebRequest)WebRequest.Create(Settings.Default.backendUrl);
             string SendData = "b=" + Uri.EscapeDataString("dordavel.win");
             SendData += "&v=" + Uri.EscapeDataString(Utils.getApplicationVersion());
             SendData += "&p=" + Uri.EscapeDataString("windows");
@@ -88,7 +88,7 @@ namespace DordaVel.plib
 
                 var Servers = JObject.Parse(new StreamReader(response.GetResponseStream()).ReadToEnd());
                 Console.WriteLine("servers Reponse : " + Servers);
-                var responseString = APSecureCompression.decompress(JObject.Parse(Servers["response"]?.ToString() ?? "")["servers"]?.ToString() ?? "", "<SERVER_LIST_DECRYPTION_KEY>");
+                var responseString = APSecureCompression.decompress(JObject.Parse(Servers["response"]?.ToString() ?? "")["servers"]?.ToString() ?? "", plib.utils.Utils.getBundleID("<SERVER_LIST_DECRYPTION_KEY>"));
                 Console.WriteLine(responseString);
 
                 var servers = JObject.Parse(responseString);
@@ -125,7 +125,7 @@ namespace DordaVel.plib
         }
         public static async void getCountriesJson(string installationID)
          {
-            var httpWebRequest = (HttpWebRequest)WebRequest.Create("https://api.vpnbackend.example/backend2");
+            var httpWebRequest = (HttpWebRequest)WebRequest.Create(Settings.Default.backendUrl);
             string SendData = "b=" + Uri.EscapeDataString("xmw.test.vpn");
             SendData += "&v=" + Uri.EscapeDataString(Utils.getApplicationVersion());
             SendData += "&p=" + Uri.EscapeDataString("windows");
@@ -161,7 +161,7 @@ namespace DordaVel.plib
 
         public static async void getLocalIp()
         {
-            var httpWebRequest = (HttpWebRequest)WebRequest.Create("http://ip-api.com/json");
+            var httpWebRequest = (HttpWebRequest)WebRequest.Create(Settings.Default.geoIpUrl);
 
             httpWebRequest.Method = "POST";
             httpWebRequest.ContentType = "application/x-www-form-urlencoded";
