@@ -117,7 +117,6 @@ namespace DordaVel
             // reload.
             if( LANLADORApi.freeServersList.Count == 0 &&  LANLADORApi.premiumServersList.Count == 0)
             {
-                backgroundThread.Suspend();
                 return ;
             }
             freeServersList = LANLADORApi.freeServersList;
@@ -131,7 +130,6 @@ namespace DordaVel
                 loader.Visibility = Visibility.Hidden;
                 screenSetup();
             }));
-            backgroundThread.Suspend();
         }
 
         /// <summary>
@@ -688,10 +686,9 @@ namespace DordaVel
                 // still running is stopped first.
                 if (freeServersList == null || freeServersList.Count == 0)
                 {
-                    loader.Visibility = Visibility.Visible;
-                    if (backgroundThread.IsAlive)
+                    Application.Current.Dispatcher.Invoke((Action)(() => loader.Visibility = Visibility.Visible));
+                    if (backgroundThread != null && backgroundThread.IsAlive)
                     {
-                        backgroundThread.Suspend();
                         backgroundThread.Abort();
                     }
                     backgroundThread = new Thread(loadServer);
