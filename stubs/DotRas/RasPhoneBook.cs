@@ -35,7 +35,7 @@ namespace DotRas
 
     public class RasEntry
     {
-        public string Name { get; private set; }
+        internal string Name { get; private set; }
         public string PhoneNumber { get; set; }
         public RasEntryOptions Options { get; } = new RasEntryOptions();
         public RasEncryptionType EncryptionType { get; set; }
