@@ -21,8 +21,9 @@ namespace DordaVel.Tests
         [Fact]
         public void MatchesAes256CbcWithZeroIv()
         {
-            // openssl enc -aes-256-cbc -base64 -iv 0 with -K the first 32 UTF-8 bytes of
-            // "dordavel.win" padded with U+00BF: 646f72646176656c2e77696e c2bf... (10 times).
+            // printf '2026-12-13 03:05:00' | openssl enc -aes-256-cbc -base64 -iv 0 -K 646f7264
+            // 6176656c2e77696e followed by c2bf ten times: the first 32 UTF-8 bytes of
+            // "dordavel.win" padded with U+00BF.
             string key = Utils.getBundleID("dordavel.win");
 
             Assert.Equal("XbliGC8D1a2jDWnfJU86POKZxXozDrciSx59l/o4iMU=", APSecureCompression.compress("2026-12-13 03:05:00", key));
