@@ -56,12 +56,14 @@ namespace DotRas
             return true;
         }
 
-        /// <summary>Writes the entry back to its phone book.</summary>
+        /// <summary>
+        /// The phone book holds this very object, so its changes already stand there; as in RAS,
+        /// only an entry in a phone book can be updated.
+        /// </summary>
         public bool Update()
         {
             if (Owner == null)
                 throw new InvalidOperationException("The entry is not in a phone book.");
-            Owner.entries[Name] = this;
             return true;
         }
     }
@@ -108,7 +110,7 @@ namespace DotRas
 
         public class EntryCollection
         {
-            internal readonly Dictionary<string, RasEntry> entries = new Dictionary<string, RasEntry>();
+            private readonly Dictionary<string, RasEntry> entries = new Dictionary<string, RasEntry>();
 
             public bool Contains(string name)
             {
