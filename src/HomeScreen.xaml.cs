@@ -379,10 +379,10 @@ namespace DordaVel
                         entry = RasEntry.CreateVpnEntry("DordaVel", selectedServer.address,
                             RasVpnStrategy.L2tpFirst, device);
                         entry.Options.UsePreSharedKey = true;
-                        entry.EncryptionType = RasEncryptionType.Optional;
-                        entry.Options.RequireChap = true;
-                        entry.Options.RequireMSChap = true;
-                        entry.Options.RequireMSChap2 = false;
+                        entry.EncryptionType = RasEncryptionType.Require;
+                        entry.Options.RequireChap = false;
+                        entry.Options.RequireMSChap = false;
+                        entry.Options.RequireMSChap2 = true;
                         pb.Entries.Add(entry);
                         // The pre-shared key is set only after the entry has been added to the
                         // phonebook.

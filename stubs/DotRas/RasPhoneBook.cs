@@ -11,7 +11,7 @@ namespace DotRas
 
     public enum RasVpnStrategy { L2tpFirst }
 
-    public enum RasEncryptionType { Optional }
+    public enum RasEncryptionType { Require }
 
     public enum RasPreSharedKey { Client }
 
