@@ -402,8 +402,10 @@ namespace DordaVel
 
                 }
 
-                // A new dialer is made for each connect. The field lets disconnect cancel a dial
-                // that is still pending.
+                // A new dialer is made for each connect, and the previous one is disposed. The field
+                // lets disconnect cancel a dial that is still pending.
+                if (dialer != null)
+                    dialer.Dispose();
                 dialer = new RasDialer();
                 dialer.EntryName = "DordaVel";
                 dialer.PhoneBookPath = RasPhoneBook.GetPhoneBookPath(RasPhoneBookType.User);
@@ -513,10 +515,10 @@ namespace DordaVel
             disconnectButton.Visibility = Visibility.Visible;
             connectVpnButton.Visibility = Visibility.Hidden;
             vpnStateImage.Source = new BitmapImage(new Uri("/Assets/vpn_connected_state.png", UriKind.Relative));
-            // Tray icons are loaded from Resources under the current directory, not from assembly
+            // Tray icons are loaded from Resources beside the executable, not from assembly
             // resources.
             if (Splash.instance.notifyIcon != null) {
-                Splash.instance.notifyIcon.Icon = System.Drawing.Icon.ExtractAssociatedIcon(Directory.GetCurrentDirectory()+"\\Resources\\connected_notifyIcon.ico");
+                Splash.instance.notifyIcon.Icon = System.Drawing.Icon.ExtractAssociatedIcon(AppDomain.CurrentDomain.BaseDirectory + "Resources\\connected_notifyIcon.ico");
             }
         }
 
@@ -534,7 +536,7 @@ namespace DordaVel
             vpnStateImage.Source = new BitmapImage(new Uri("/Assets/vpn_connecting_state.png", UriKind.Relative));
             if(Splash.instance.notifyIcon != null)
             {
-                Splash.instance.notifyIcon.Icon = System.Drawing.Icon.ExtractAssociatedIcon(Directory.GetCurrentDirectory() + "\\Resources\\connecting_notifyIcon.ico");
+                Splash.instance.notifyIcon.Icon = System.Drawing.Icon.ExtractAssociatedIcon(AppDomain.CurrentDomain.BaseDirectory + "Resources\\connecting_notifyIcon.ico");
             }
         }
 
@@ -558,8 +560,8 @@ namespace DordaVel
             countryCode = Settings.Default.LocalCountryCode;
             setupLocalCountryDetails();
             if(Splash.instance.notifyIcon != null) {
-                Console.WriteLine("Path is : " + Directory.GetCurrentDirectory());
-                Splash.instance.notifyIcon.Icon =  System.Drawing.Icon.ExtractAssociatedIcon(Directory.GetCurrentDirectory() + "\\Resources\\disconnected_notifyIcon.ico");
+                Console.WriteLine("Path is : " + AppDomain.CurrentDomain.BaseDirectory);
+                Splash.instance.notifyIcon.Icon =  System.Drawing.Icon.ExtractAssociatedIcon(AppDomain.CurrentDomain.BaseDirectory + "Resources\\disconnected_notifyIcon.ico");
             }
         }
 
