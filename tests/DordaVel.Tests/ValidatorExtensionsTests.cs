@@ -10,6 +10,7 @@ namespace DordaVel.Tests
         [InlineData("user@example.com")]
         [InlineData("first.last-name@mail.example.org")]
         [InlineData("user_1@example.info")]
+        [InlineData("user@example.museum")]
         public void AcceptsAddresses(string email)
         {
             Assert.True(email.IsValidEmailAddress());
@@ -21,7 +22,6 @@ namespace DordaVel.Tests
         [InlineData("@example.com")]
         [InlineData("user@example")]
         [InlineData("user name@example.com")]
-        [InlineData("user@example.museum")]
         [InlineData("user+tag@example.com")]
         public void RefusesAddresses(string email)
         {
