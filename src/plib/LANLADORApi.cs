@@ -43,9 +43,9 @@ namespace DordaVel.plib
                     stream.Write(data, 0, data.Length);
                 }
 
-                var response = (HttpWebResponse)httpWebRequest.GetResponse();
-
-                var installationID = JObject.Parse(new StreamReader(response.GetResponseStream()).ReadToEnd());
+                JObject installationID;
+                using (var response = (HttpWebResponse)httpWebRequest.GetResponse())
+                    installationID = JObject.Parse(new StreamReader(response.GetResponseStream()).ReadToEnd());
 
                 getServers(installationID["installID"]?.ToString() ?? "");
 
@@ -53,7 +53,7 @@ namespace DordaVel.plib
 
             catch (Exception ex)
             {
-
+                Console.WriteLine("ExceptionIsOccured Setting : " + ex.Message);
             }
           
             
@@ -84,9 +84,9 @@ namespace DordaVel.plib
                     stream.Write(data, 0, data.Length);
                 }
 
-                var response = (HttpWebResponse)httpWebRequest.GetResponse();
-
-                var Servers = JObject.Parse(new StreamReader(response.GetResponseStream()).ReadToEnd());
+                JObject Servers;
+                using (var response = (HttpWebResponse)httpWebRequest.GetResponse())
+                    Servers = JObject.Parse(new StreamReader(response.GetResponseStream()).ReadToEnd());
                 Console.WriteLine("servers Reponse : " + Servers);
                 var responseString = APSecureCompression.decompress(JObject.Parse(Servers["response"]?.ToString() ?? "")["servers"]?.ToString() ?? "", plib.utils.Utils.getBundleID("<SERVER_LIST_DECRYPTION_KEY>"));
                 Console.WriteLine(responseString);
@@ -146,10 +146,10 @@ namespace DordaVel.plib
                     stream.Write(data, 0, data.Length);
                 }
 
-                var response = (HttpWebResponse)httpWebRequest.GetResponse();
-
-                StreamReader reader = new StreamReader(response.GetResponseStream());
-                var countryMap = JObject.Parse(JObject.Parse(JObject.Parse(reader.ReadToEnd())["response"]?.ToString() ?? "")["countrymap"]?.ToString() ?? "");
+                JObject countryMap;
+                using (var response = (HttpWebResponse)httpWebRequest.GetResponse())
+                using (StreamReader reader = new StreamReader(response.GetResponseStream()))
+                    countryMap = JObject.Parse(JObject.Parse(JObject.Parse(reader.ReadToEnd())["response"]?.ToString() ?? "")["countrymap"]?.ToString() ?? "");
 
                 countryJson = JsonConvert.DeserializeObject<List<CountryPoints>>(countryMap["countries"]?.ToString() ?? "");
             }
@@ -168,10 +168,11 @@ namespace DordaVel.plib
 
             try
             {
-                WebResponse wResponse = httpWebRequest.GetResponse();
-                Stream stream1 = wResponse.GetResponseStream();
-                StreamReader reader = new StreamReader(stream1);
-                var response = JObject.Parse(reader.ReadToEnd());
+                JObject response;
+                using (WebResponse wResponse = httpWebRequest.GetResponse())
+                using (Stream stream1 = wResponse.GetResponseStream())
+                using (StreamReader reader = new StreamReader(stream1))
+                    response = JObject.Parse(reader.ReadToEnd());
 
                 countryCode = response["countryCode"]?.ToString() ?? "";
                 Settings.Default.LocalCountryCode = countryCode;

@@ -69,7 +69,7 @@ namespace DordaVel.utils
         // Check Internet Connectivity
         public static bool isConnectedToInternet()
         {
-            WebClient webClient = new WebClient();
+            using (WebClient webClient = new WebClient())
             try
             {
                 // Any successful open counts as online. Only WebException maps to false; other
@@ -134,7 +134,7 @@ namespace DordaVel.utils
         {
             // The last instance with a non-null Caption wins. Returns "" if there is none.
             string osString = "";
-            ManagementObjectSearcher MOS = new ManagementObjectSearcher("select * from Win32_OperatingSystem");
+            using (ManagementObjectSearcher MOS = new ManagementObjectSearcher("select * from Win32_OperatingSystem"))
             foreach (ManagementObject getOS in MOS.Get())
             {
                 if (getOS["Caption"] != null)
@@ -149,7 +149,7 @@ namespace DordaVel.utils
         public static string getOperatingSystemInfo()
         {
             string osString = "";
-            ManagementObjectSearcher MOS = new ManagementObjectSearcher("select * from Win32_OperatingSystem");
+            using (ManagementObjectSearcher MOS = new ManagementObjectSearcher("select * from Win32_OperatingSystem"))
             foreach (ManagementObject getOS in MOS.Get())
             {
                 if (getOS["Caption"] != null)
@@ -164,7 +164,7 @@ namespace DordaVel.utils
                 }
                 if (getOS["CSDVersion"] != null)
                 {
-                    osString = osString + "%0D%0A Operating System Architecture  :  " + getOS["CSDVersion"].ToString();
+                    osString = osString + "%0D%0A Operating System Service Pack  :  " + getOS["CSDVersion"].ToString();
                 }
             }
             return osString;
@@ -175,8 +175,7 @@ namespace DordaVel.utils
         public static string getProcessorInfo()
         {
             // Reads only processor 0. Returns "" when the key or the value is absent.
-            RegistryKey processor_name = Registry.LocalMachine.OpenSubKey(@"Hardware\Description\System\CentralProcessor\0", RegistryKeyPermissionCheck.ReadSubTree);   //This registry entry contains entry for processor info.
-
+            using (RegistryKey processor_name = Registry.LocalMachine.OpenSubKey(@"Hardware\Description\System\CentralProcessor\0", RegistryKeyPermissionCheck.ReadSubTree))   //This registry entry contains entry for processor info.
             if (processor_name != null)
             {
                 if (processor_name.GetValue("ProcessorNameString") != null)
@@ -221,7 +220,9 @@ namespace DordaVel.utils
 
         public static void checkEncapsulationValue()
         {
-            var isItContain = Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Services\PolicyAgent", RegistryKeyPermissionCheck.ReadSubTree).GetValueNames().Contains("AssumeUDPEncapsulationContextOnSendRule");
+            var isItContain = false;
+            using (RegistryKey policyAgent = Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Services\PolicyAgent", RegistryKeyPermissionCheck.ReadSubTree))
+                isItContain = policyAgent.GetValueNames().Contains("AssumeUDPEncapsulationContextOnSendRule");
 
             // The value is written only when it is absent, so an existing value is never
             // overwritten. Writing under HKLM needs administrator rights.
@@ -252,9 +253,10 @@ namespace DordaVel.utils
             return "";
         }
 
+        // One generator for all calls: instances created close together share a time seed.
+        private static readonly Random random = new Random();
         public static int getRandomNumber(int max)
         {
-            Random random = new Random();
             // Returns 0 to max-1. If max is 0, the result is 0; a negative max throws.
             int num = random.Next(max);
             return num;
