@@ -220,7 +220,7 @@ namespace DordaVel.utils
 
         public static void checkEncapsulationValue()
         {
-            var isItContain = false;
+            bool isItContain;
             using (RegistryKey policyAgent = Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Services\PolicyAgent", RegistryKeyPermissionCheck.ReadSubTree))
                 isItContain = policyAgent.GetValueNames().Contains("AssumeUDPEncapsulationContextOnSendRule");
 
