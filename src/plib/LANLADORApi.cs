@@ -29,7 +29,7 @@ namespace DordaVel.plib
             string SendData = "bundleID=" + Uri.EscapeDataString("dordavel.win");
             SendData += "&version=" + Uri.EscapeDataString(Utils.getApplicationVersion());
             SendData += "&appID=" + Uri.EscapeDataString(Constants.APP_ID);
-            SendData += "&events-compressed=" + Uri.EscapeDataString(APSecureCompression.compress(Utils.getParamForEncrptions(),plib.utils.Utils.getBundleID("dordavel.win")));
+            SendData += "&events-compressed=" + Uri.EscapeDataString(APSecureCompression.compress(Utils.getParamForEncryption(),plib.utils.Utils.getBundleID("dordavel.win")));
 
             var data = Encoding.ASCII.GetBytes(SendData);
 

@@ -76,8 +76,8 @@ namespace DordaVel.screens
         private void btnSignIn_Click(object sender, RoutedEventArgs e)
         {
             Window mainWindow = new Window();
-            SignInScreen siginIn = new SignInScreen();
-            siginIn.Show();
+            SignInScreen signInScreen = new SignInScreen();
+            signInScreen.Show();
             // Cleared before Close, so the tray command no longer falls through to this window.
             ForgotPassword.forgetInstance = null;
             this.Close();

@@ -120,7 +120,7 @@ namespace DordaVel.screens
                 phPassword.Visibility = Visibility.Visible;
         }
 
-        public void showWIndow()
+        public void showWindow()
         {
             this.Show();
             MessageBox.Show("Instance is : "+signInScreen,"Running",MessageBoxButton.OK,MessageBoxImage.Information);

@@ -90,7 +90,7 @@ namespace DordaVel.utils
         /// Returns a flat JSON object of device fields, for example
         /// {"platform":"windows","deviceType":"Laptop",...}.
         /// </summary>
-        public static string getParamForEncrptions()
+        public static string getParamForEncryption()
         {
             Dictionary<string, string> param = new Dictionary<string, string>();
             param.Add("appKey", "YOUR_APP_KEY");
