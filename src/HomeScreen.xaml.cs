@@ -125,11 +125,11 @@ namespace DordaVel
             countryJson = LANLADORApi.countryJson;
             // Controls belong to the UI thread, so hiding the loader and building the screen are
             // marshalled there.
-            Application.Current.Dispatcher.Invoke((Action)(() =>
+            Application.Current.Dispatcher.Invoke(() =>
             {
                 loader.Visibility = Visibility.Hidden;
                 screenSetup();
-            }));
+            });
         }
 
         /// <summary>
@@ -296,11 +296,11 @@ namespace DordaVel
                             // The same test appears in setupLocalCountryDetails and screenSetup.
                             if (Settings.Default.connectedCountryTitle.Contains("Best Server"))
                             {
-                                ivCountry.Source = new BitmapImage(new Uri("/Assets/ic_globe.png", UriKind.Relative)); ;
+                                ivCountry.Source = new BitmapImage(new Uri("/Assets/ic_globe.png", UriKind.Relative));
                             }
                             else
                             {
-                                ivCountry.Source = new BitmapImage(new Uri("/Assets/countriesFlag/" + countryCode + ".png", UriKind.Relative)); ;
+                                ivCountry.Source = new BitmapImage(new Uri("/Assets/countriesFlag/" + countryCode + ".png", UriKind.Relative));
 
                             }
                             
@@ -356,7 +356,7 @@ namespace DordaVel
                     }
                     else
                     {
-                        ivCountry.Source = new BitmapImage(new Uri("/Assets/countriesFlag/" + countryCode + ".png", UriKind.Relative)); ;
+                        ivCountry.Source = new BitmapImage(new Uri("/Assets/countriesFlag/" + countryCode + ".png", UriKind.Relative));
                     }
                 }
                 lblServer.Content = selectedServer.country;
@@ -457,7 +457,7 @@ namespace DordaVel
         private void watcher_Disconnected(Object sender, RasConnectionEventArgs eventArgs)
         {
             Console.WriteLine("VPN Disconnected :" + disconnectedVpnByButton);
-            Application.Current.Dispatcher.Invoke((Action)(() =>
+            Application.Current.Dispatcher.Invoke(() =>
             {
                 // A drop that did not come from the disconnect path resets the UI. After any drop,
                 // the flag is cleared for the next connection.
@@ -466,7 +466,7 @@ namespace DordaVel
                     VpnDisconnected();
                 }
                 disconnectedVpnByButton = false;
-            }));
+            });
         }
 
         /// <summary>
@@ -585,7 +585,7 @@ namespace DordaVel
                 }
                 else
                 {
-                    ivCountry.Source = new BitmapImage(new Uri("/Assets/countriesFlag/" + countryCode + ".png", UriKind.Relative)); ;
+                    ivCountry.Source = new BitmapImage(new Uri("/Assets/countriesFlag/" + countryCode + ".png", UriKind.Relative));
 
                 }
             }
@@ -599,10 +599,10 @@ namespace DordaVel
                 lblServer.Content = "Auto Location";
                 ivCountry.Source = new BitmapImage(new Uri("/Assets/ic_globe.png", UriKind.Relative));
             }
-            Application.Current.Dispatcher.Invoke((Action)(() =>
+            Application.Current.Dispatcher.Invoke(() =>
             {
                 showImage(true);
-            }));
+            });
             if (countryJson != null)
             {
                 for (int i = 0; i < countryJson.Count; i++)
@@ -688,7 +688,7 @@ namespace DordaVel
                 // still running is stopped first.
                 if (freeServersList == null || freeServersList.Count == 0)
                 {
-                    Application.Current.Dispatcher.Invoke((Action)(() => loader.Visibility = Visibility.Visible));
+                    Application.Current.Dispatcher.Invoke(() => loader.Visibility = Visibility.Visible);
                     if (backgroundThread != null && backgroundThread.IsAlive)
                     {
                         backgroundThread.Abort();
@@ -702,11 +702,11 @@ namespace DordaVel
             {
                 // This event arrives off the UI thread, so the message box is shown through the
                 // dispatcher.
-                Application.Current.Dispatcher.Invoke((Action)(() =>
+                Application.Current.Dispatcher.Invoke(() =>
                 {
                  MessageBox.Show("You are not Connected to internet", "Error", MessageBoxButton.OK,
                      MessageBoxImage.Error);
-                }));
+                });
             }
         }
 
@@ -776,7 +776,7 @@ namespace DordaVel
                     lblServer.Content = country.Contains("Auto Location") ? "Best Server" : Settings.Default.connectedCountryTitle;
                     if (Settings.Default.connectedCountryTitle.Contains("Best Server"))
                     {
-                        ivCountry.Source = new BitmapImage(new Uri("/Assets/ic_globe.png", UriKind.Relative)); ;
+                        ivCountry.Source = new BitmapImage(new Uri("/Assets/ic_globe.png", UriKind.Relative));
                     }
                     else
                     {

@@ -24,7 +24,7 @@ namespace DordaVel.screens
         }
         public ForgotPassword()
         {
-            this.Loaded += MainWindow_Loaded; ;
+            this.Loaded += MainWindow_Loaded;
             ForgotPassword.forgetInstance = this;
             InitializeComponent();
             this.Title = Utils.getRunningVersion();
@@ -75,7 +75,6 @@ namespace DordaVel.screens
 
         private void btnSignIn_Click(object sender, RoutedEventArgs e)
         {
-            Window mainWindow = new Window();
             SignInScreen signInScreen = new SignInScreen();
             signInScreen.Show();
             // Cleared before Close, so the tray command no longer falls through to this window.
@@ -86,7 +85,7 @@ namespace DordaVel.screens
 
         private void tbEmail_TextChanged(object sender, TextChangedEventArgs e)
         {
-            if (tbEmail.Text.ToString().Length > 0)
+            if (tbEmail.Text.Length > 0)
             {
                 phEmail.Visibility = Visibility.Hidden;
             }

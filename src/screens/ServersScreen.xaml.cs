@@ -24,7 +24,7 @@ namespace DordaVel.screens
         /// </summary>
         public ServersScreen()
         {
-            this.Loaded += MainWindow_Loaded; ;
+            this.Loaded += MainWindow_Loaded;
             InitializeComponent();
             this.Title = Utils.getRunningVersion();
 

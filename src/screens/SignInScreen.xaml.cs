@@ -106,7 +106,7 @@ namespace DordaVel.screens
 
         private void tbEmail_TextChanged(object sender, TextChangedEventArgs e)
         {
-            if (tbEmail.Text.ToString().Length > 0)
+            if (tbEmail.Text.Length > 0)
                 phEmail.Visibility = Visibility.Hidden;
             else
                 phEmail.Visibility = Visibility.Visible;
@@ -114,7 +114,7 @@ namespace DordaVel.screens
 
         private void pbPassword_PasswordChanged(object sender, RoutedEventArgs e)
         {
-            if (pbPassword.Password.ToString().Length > 0)
+            if (pbPassword.Password.Length > 0)
                 phPassword.Visibility = Visibility.Hidden;
             else
                 phPassword.Visibility = Visibility.Visible;

@@ -13,7 +13,6 @@ namespace DordaVel.screens
 
         private void MainWindow_Loaded(object sender, RoutedEventArgs e)
         {
-            var wind = Application.Current;
         }
 
         public Splash()
@@ -35,7 +34,7 @@ namespace DordaVel.screens
             await Task.Delay(2000);
             string userId = Properties.Settings.Default.userId;
             Console.WriteLine("User Id: "+userId);
-            Window proceedWindow = new Window();
+            Window proceedWindow;
             if (userId == null || userId == string.Empty)
             {
                 proceedWindow = new SignInScreen();

@@ -48,9 +48,7 @@ namespace DordaVel.utils
             Process[] proc = Process.GetProcessesByName("DordaVel");
             if (proc.Length > 0)
             {
-                IntPtr fHandle = IntPtr.Zero;
-
-                fHandle = proc[0].MainWindowHandle;
+                IntPtr fHandle = proc[0].MainWindowHandle;
                 Utils.ShowWindowAsync(new HandleRef(null, fHandle), Utils.SW_RESTORE);
                 Utils.SetForegroundWindow(proc[0].MainWindowHandle);
             }
@@ -111,8 +109,7 @@ namespace DordaVel.utils
         {
             DateTime localDate = DateTime.Now;
             // hh is the 12-hour clock with no AM/PM marker, so 14:05:00 formats as "02:05:00".
-            String concatDate = localDate.ToString("yyyy-MM-dd hh:mm:ss");
-            return concatDate;
+            return localDate.ToString("yyyy-MM-dd hh:mm:ss");
         }
         public static string getApplicationVersion()
         {
@@ -120,8 +117,7 @@ namespace DordaVel.utils
             {
                 // CurrentDeployment throws outside a ClickOnce deployment, so the assembly version
                 // is used instead. Both results start with a newline.
-                string vers = "\n" + ApplicationDeployment.CurrentDeployment.CurrentVersion;
-                return vers;
+                return "\n" + ApplicationDeployment.CurrentDeployment.CurrentVersion;
             }
             catch (Exception)
             {
@@ -258,8 +254,7 @@ namespace DordaVel.utils
         public static int getRandomNumber(int max)
         {
             // Returns 0 to max-1. If max is 0, the result is 0; a negative max throws.
-            int num = random.Next(max);
-            return num;
+            return random.Next(max);
         }
         public static string getCountryCodeFromIp(List<FreeServers> list, String ip)
         {
@@ -268,7 +263,7 @@ namespace DordaVel.utils
             // matches; an entry with a null address throws.
             for (int i = 0; i < list.Count; i++)
             {
-                if (((String)list[i].address).Equals(ip))
+                if (list[i].address.Equals(ip))
                 {
                     return list[i].countryCode;
                 }
@@ -284,7 +279,7 @@ namespace DordaVel.utils
                 string runningVersion = System.Diagnostics.FileVersionInfo.GetVersionInfo(System.Reflection.Assembly.GetExecutingAssembly().Location).FileVersion;
                 return "DordaVel   v" + runningVersion;
             }
-            catch (System.Exception ex)
+            catch (System.Exception)
             {
                 return "DordaVel   v" + System.Reflection.Assembly.GetExecutingAssembly().GetName().Version;
             }
